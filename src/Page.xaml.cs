@@ -93,6 +93,10 @@ namespace LightsOut
                 ToggleSquare(squares[index + 5]);
             }
 
+            if(CheckForWin())
+            {
+                gameStatus.Text = "You Win";
+            }
         }
 
         private void ToggleSquare(Image image)
@@ -107,12 +111,6 @@ namespace LightsOut
                 image.Source = vistaLogoOn.Source;
                 image.Opacity = .75;
             }
-
-            if(CheckForWin())
-            {
-                gameStatus.Text = "You Win";
-            }
-
         }
 
         private void RandomizeBoard()
@@ -121,11 +119,11 @@ namespace LightsOut
 
             foreach (Image image in squares)
             {                
-                // Toggling single tiles rather than clicking them means the start state may have
-                // no solution; it may even already be a win.
+                // Clicking tiles rather than toggling single ones keeps the start state solvable;
+                // it may even already be a win.
                 if (Convert.ToBoolean(random.Next(2)))
                 {
-                    ToggleSquare(image);
+                    ClickSquare(image, null);
                 }
             }
         }

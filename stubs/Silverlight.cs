@@ -23,7 +23,7 @@ namespace System.Windows
 
         public object GetValue(DependencyProperty property) => values.GetValueOrDefault(property, property.Default);
 
-        // The value is kept in the property's own type, as in the plug-in.
+        // Kept in the property's own type, as in the plug-in.
         public void SetValue(DependencyProperty property, object value) =>
             values[property] = Convert.ChangeType(value, property.Default.GetType(), CultureInfo.InvariantCulture);
 

@@ -27,14 +27,20 @@ namespace LightsOut.Tests
         }
 
         [Fact]
-        public void LoadDealsABoardOfTemplateTiles()
+        public void LoadDealsASolvableBoardOfTemplateTiles()
         {
-            Assert.NotEmpty(Lit());
-            for (int i = 0; i < 25; i++)
+            for (int load = 0; load < 10; load++, page = Load())
             {
-                bool on = Lit().Contains(i);
-                Assert.Equal(Find(on ? "vistaLogoOn" : "vistaLogoOff").Source, Tile(i).Source);
-                Assert.Equal(on ? .75 : .5, Tile(i).Opacity);
+                Assert.NotEmpty(Lit());
+                for (int i = 0; i < 25; i++)
+                {
+                    bool on = Lit().Contains(i);
+                    Assert.Equal(Find(on ? "vistaLogoOn" : "vistaLogoOff").Source, Tile(i).Source);
+                    Assert.Equal(on ? .75 : .5, Tile(i).Opacity);
+                }
+                // Solvable exactly when each pattern holds an even number of lit tiles.
+                foreach (string pattern in new[] { "0111010101110111010101110", "1010110101000001010110101" })
+                    Assert.Equal(0, Lit().Count(i => pattern[i] == '1') % 2);
             }
         }
 
@@ -52,6 +58,9 @@ namespace LightsOut.Tests
         [Fact]
         public void ClickThatDarkensEveryTileShowsYouWin()
         {
+            SetBoard(6);
+            Tile(11).Click();
+            Assert.Null(((TextBlock)page.FindName("gameStatus")).Text);
             SetBoard(7, 11, 12, 13, 17);
             Tile(12).Click();
             Assert.Equal("You Win", ((TextBlock)page.FindName("gameStatus")).Text);

@@ -130,7 +130,7 @@ namespace LightsOut
 
         private bool CheckForWin()
         {
-            int textCount = 0;
+            int litCount = 0;
             bool ret = false;
 
             foreach (Image image in squares)
@@ -139,12 +139,12 @@ namespace LightsOut
                 // must only ever be given one of the two template Sources.
                 if (image.Source == vistaLogoOn.Source)
                 {
-                    textCount++;
+                    litCount++;
                 }
             }
 
             // Both all-off and all-on count as a win, since the rule is that all tiles match.
-            if (textCount == 0 || textCount == 25)
+            if (litCount == 0 || litCount == 25)
             {
                 ret = true;
             }

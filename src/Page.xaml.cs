@@ -51,12 +51,12 @@ namespace LightsOut
 
         private void timer_Tick(Object sender, EventArgs e)
         {
-            double num = (double)background.GetValue(Canvas.LeftProperty);
+            double left = (double)background.GetValue(Canvas.LeftProperty);
 
             // Moves the background 2 units right per tick until Left passes 0, then jumps back to
             // -340, giving a continuous scroll loop.
-            if (num <= 0)
-                background.SetValue(Canvas.LeftProperty, num + 2);
+            if (left <= 0)
+                background.SetValue(Canvas.LeftProperty, left + 2);
             else
                 background.SetValue(Canvas.LeftProperty, -340);
         }

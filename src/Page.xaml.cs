@@ -131,7 +131,6 @@ namespace LightsOut
         private bool CheckForWin()
         {
             int litCount = 0;
-            bool ret = false;
 
             foreach (Image image in squares)
             {
@@ -144,11 +143,7 @@ namespace LightsOut
             }
 
             // Both all-off and all-on count as a win, since the rule is that all tiles match.
-            if (litCount == 0 || litCount == 25)
-            {
-                ret = true;
-            }
-            return ret;
+            return litCount == 0 || litCount == 25;
         }
 
         private void InitializeComponent()
